@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace GeradorLaudoInspecaoTecnicaDominio
+{
+    public class GrupoTeste
+    {
+        public int CodGrupo { get; set; }
+        public string NomeGrupo { get; set; }
+        public List<ItemTeste> Itens { get; set; }
+    }
+}

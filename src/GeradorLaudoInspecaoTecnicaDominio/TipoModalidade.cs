@@ -1,0 +1,8 @@
+namespace GeradorLaudoInspecaoTecnicaDominio
+{
+    public enum TipoModalidade
+    {
+        LAUDOTECNICO, INSPECAOTECNICA, URBANO, SEGURADORA, VISTORIAQUALIDADE, RURAIS, LOTACAO,
+        TAXI, OPACIDADE, OPACIDADE_RUIDO, MOTOFRETE, ESCOLAR, FRETAMENTO, APLICATIVO
+    }
+}

@@ -1,0 +1,7 @@
+namespace GeradorLaudoInspecaoTecnicaDominio
+{
+    public enum TipoResultado
+    {
+        aprovado, reprovado
+    }
+}
