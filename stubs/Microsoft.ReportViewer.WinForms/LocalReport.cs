@@ -13,16 +13,12 @@ using iTextSharp.text.pdf;
 
 namespace Microsoft.Reporting.WinForms
 {
-    public class ReportDataSourceCollection : Collection<ReportDataSource>
-    {
-    }
-
     public class LocalReport
     {
         private string reportEmbeddedResource;
         private Assembly definitionAssembly;
 
-        public ReportDataSourceCollection DataSources { get; } = new ReportDataSourceCollection();
+        public Collection<ReportDataSource> DataSources { get; } = new Collection<ReportDataSource>();
 
         public string ReportEmbeddedResource
         {

@@ -29,7 +29,7 @@ namespace GeradorLaudoInspecaoTecnica.Tests
                 Caracteristicas = new List<Caracteristica> { new Caracteristica() },
                 FotosVeiculo = new List<FotoLinha> { new FotoLinha() },
                 ItensInspecionados = new List<ItenInspecao> { new ItenInspecao() },
-                Inconformidades = new List<GrupoTeste> { Grupo(1, "Luz", "Farol") }
+                Inconformidades = new List<GrupoTeste>()
             };
         }
 
@@ -70,9 +70,11 @@ namespace GeradorLaudoInspecaoTecnica.Tests
         [Fact]
         public void GerarPDFRendersTheLaudo()
         {
-            byte[] pdf = new Gerador().GerarPDF(Entrada());
+            Gerador gerador = new Gerador();
+            byte[] pdf = gerador.GerarPDF(Entrada());
 
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+            Assert.Equal(pdf.Length, gerador.GerarPDF(Entrada()).Length);
         }
 
         [Fact]
@@ -148,6 +150,7 @@ namespace GeradorLaudoInspecaoTecnica.Tests
         {
             EntradaLIT entrada = Entrada();
             entrada.Caracteristicas.Clear();
+            entrada.ItensInspecionados.Clear();
             entrada.Inconformidades = null;
             LocalReport report = new LocalReport();
 

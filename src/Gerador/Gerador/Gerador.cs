@@ -152,6 +152,10 @@ namespace GeradorLaudoInspecaoTecnica
             }
 
             localReport.DataSources.Clear();
+            BdsLIT.Clear();
+            BdsCaracteristica.Clear();
+            BdsFotoLinha.Clear();
+            BdsItemInspecao.Clear();
 
             BdsLIT.Add(entrada);
 
@@ -175,7 +179,7 @@ namespace GeradorLaudoInspecaoTecnica
             localReport.Refresh();
 
             entrada.ExibirCaracteristicas = entrada.ExibirCaracteristicas && entrada.Caracteristicas.Count > 0;
-            entrada.ExibirItensInspecionados = entrada.ExibirItensInspecionados && entrada.Inconformidades.Count > 0;
+            entrada.ExibirItensInspecionados = entrada.ExibirItensInspecionados && entrada.ItensInspecionados.Count > 0;
 
             localReport.DataSources.Add(new ReportDataSource("dbsEntradaLIT", BdsLIT));
             localReport.DataSources.Add(new ReportDataSource("dbsCaracteristicas", BdsCaracteristica));
