@@ -171,8 +171,7 @@ namespace GeradorLaudoInspecaoTecnica
             if (entrada.Inconformidades == null)
                 entrada.Inconformidades = new List<GrupoTeste>();
 
-            var inconformidades = ParseInconformidades(entrada.Inconformidades);
-            BdsInconformidades.DataSource = inconformidades;
+            BdsInconformidades.DataSource = ParseInconformidades(entrada.Inconformidades);
 
             localReport.ReportEmbeddedResource = "GeradorLaudoInspecaoTecnica.Reports.rptLIT.rdlc";
 
