@@ -206,15 +206,15 @@ namespace GeradorLaudoInspecaoTecnica
 
         public byte[] GerarPDF(EntradaLIT entrada)
         {
-            Warning[] w;
-            string[] s;
-            string t, e, f;
+            Warning[] warnings;
+            string[] streams;
+            string mimeType, encoding, extension;
 
             LocalReport localReport = new LocalReport();
 
             Gerar(localReport, entrada);
 
-            return localReport.Render("PDF", "", out t, out e, out f, out s, out w);
+            return localReport.Render("PDF", "", out mimeType, out encoding, out extension, out streams, out warnings);
         }
     }
 }
